@@ -355,8 +355,8 @@ namespace Groupwork_window_ratio
         }
         void WriteFile()
         {
-            //Create a new file which will write to a file called "highscore.txt"
-            StreamWriter outfile = new StreamWriter("highscore.txt");
+            //Create a new file which will write to a file called "Highscore.txt"
+            StreamWriter outfile = new StreamWriter("Highscore.txt");
 
             //outs the highscore table from the array created
             for (i = 0; i <= 9; i++)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -114,6 +115,10 @@ namespace Groupwork_window_ratio.Tests
         {
             Press();
             Game.Dispose();
+            // MonoGame leaves a disposed game's GL context for the next Run loop to delete, when its
+            // window is gone, and that crashes a later game that runs: the process ends them instead.
+            ((IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.Static | BindingFlags.NonPublic)
+                .GetValue(null)).Clear();
         }
     }
 }
