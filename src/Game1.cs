@@ -763,7 +763,8 @@ namespace Groupwork_window_ratio
                             }
                         }
                     }
-                    //attack bar on screen depletes as player attacks but returns by one percent every second
+                }
+                    //attack bar on screen depletes as player attacks but returns by one percent every frame
                     if (player.AttackCharge < 100)
                     {
                         player.AttackCharge = player.AttackCharge + 1;
@@ -800,7 +801,6 @@ namespace Groupwork_window_ratio
                             waveNumber = waveNumber + 1;
                         }
                     }
-                }
 
                 // Bars use 3 pixels per percent, so 100 gives 300, matching the 300 pixel base
                 // bars.
