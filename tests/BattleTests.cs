@@ -179,11 +179,8 @@ namespace Groupwork_window_ratio.Tests
             using (var driver = new GameDriver())
             {
                 driver.StartBattle();
-                driver.Set("player", "totalkills", 3);
                 driver.Set("player", "health", 40);
-                System.Console.SetIn(new StringReader("RST\n"));
-                Place(driver, "Grunt", 0, 360, 100);
-                Assert.True((bool)driver["gameOver"]);
+                driver.LoseWithName(3, "RST");
 
                 driver.Frames(1, Keys.Enter);
                 Assert.False((bool)driver["gameOver"]);

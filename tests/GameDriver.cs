@@ -61,6 +61,16 @@ namespace Groupwork_window_ratio.Tests
             Frames(1, Keys.Space);
         }
 
+        /// <summary>Breaks the line with a grunt, answering the name prompt on the console.</summary>
+        public void LoseWithName(int totalKills, string name)
+        {
+            Set("player", "totalkills", totalKills);
+            Set("Grunt", 0, "position", new Vector3(360, 100, 0));
+            Console.SetIn(new StringReader(name + "\n"));
+            Frames(1);
+            Assert.True((bool)this["gameOver"]);
+        }
+
         /// <summary>The colour at (x, y) of the screen that Game1.Draw paints, drawn into a render target.</summary>
         public Color Pixel(int x, int y)
         {

@@ -7,16 +7,6 @@ namespace Groupwork_window_ratio.Tests
 {
     public class HighscoreTests
     {
-        /// <summary>Breaks the line with a grunt, answering the name prompt on the console.</summary>
-        static void LoseWithName(GameDriver driver, int totalKills, string name)
-        {
-            driver.Set("player", "totalkills", totalKills);
-            driver.Set("Grunt", 0, "position", new Vector3(360, 100, 0));
-            System.Console.SetIn(new StringReader(name + "\n"));
-            driver.Frames(1);
-            Assert.True((bool)driver["gameOver"]);
-        }
-
         [Fact]
         public void GameOverSortsTheNamedEntryIntoTheTopTenBelowAnEqualScore()
         {
@@ -27,7 +17,7 @@ namespace Groupwork_window_ratio.Tests
             using (var driver = new GameDriver(folder))
             {
                 driver.StartBattle();
-                LoseWithName(driver, 14, "NEW");
+                driver.LoseWithName(14, "NEW");
 
                 string[] board = ((string)driver["messagestring"]).TrimEnd('\n').Split('\n');
                 Assert.Equal(10, board.Length);
@@ -52,7 +42,7 @@ namespace Groupwork_window_ratio.Tests
                 // A saved score goes through decimal and loses its fraction.
                 Assert.Equal(12, driver.Get<int>("highscoretable", 0, "bestscore"));
                 driver.StartBattle();
-                LoseWithName(driver, 15, "NEW");
+                driver.LoseWithName(15, "NEW");
                 GameDriver.Press(Keys.Escape);
                 driver.Game.Run();
             }
