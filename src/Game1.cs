@@ -572,7 +572,7 @@ namespace Groupwork_window_ratio
                 TutorialVisible = true;
             }
             //Option 2: What to do if the player is at the Tutorial Screen
-            if (currentGPState.Buttons.B == ButtonState.Pressed || keyboardState.IsKeyDown(Keys.Space))
+            if (TutorialVisible && (currentGPState.Buttons.B == ButtonState.Pressed || keyboardState.IsKeyDown(Keys.Space)))
             {
                 TutorialVisible = false;
                 player.visible = true;

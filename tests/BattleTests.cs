@@ -83,6 +83,10 @@ namespace Groupwork_window_ratio.Tests
                 Assert.Equal(1, driver.Get<int>("player", "totalkills"));
                 Assert.True(driver.Get<bool>("hitbox", "visible"));
                 Assert.Equal(1, driver.Get<int>("player", "AttackCharge"));
+                // Space only leaves the controls screen: in battle it brings no one killed back to
+                // be killed again.
+                driver.Frames(1, Keys.Space);
+                Assert.Equal(1, driver.Get<int>("player", "Kills"));
 
                 driver.FramesUntil(() => !driver.Get<bool>("hitbox", "visible"), 3);
                 int charge = driver.Get<int>("player", "AttackCharge");
