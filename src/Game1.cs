@@ -797,8 +797,8 @@ namespace Groupwork_window_ratio
                             // one more enemy of each type.
                             requiredKills = requiredKills + 3;
                             player.Kills = 0;
-                            reset();
                             waveNumber = waveNumber + 1;
+                            reset();
                         }
                     }
 
@@ -818,10 +818,12 @@ namespace Groupwork_window_ratio
             }
             else
             {
-                // reset does not clear totalkills, so a restart must clear it here to start the
-                // new score from zero.
+                // reset does not clear totalkills or the wave, so a restart must clear them here to
+                // start the new score from zero at wave 1.
                 if (currentGPState.Buttons.A == ButtonState.Pressed || keyboardState.IsKeyDown(Keys.Enter))
                 {
+                    requiredKills = 15;
+                    waveNumber = 1;
                     reset();
                     player.totalkills = 0;
                 }

@@ -183,6 +183,11 @@ namespace Groupwork_window_ratio.Tests
             using (var driver = new GameDriver())
             {
                 driver.StartBattle();
+                // The game is lost in wave 2, and the new one starts again at wave 1.
+                driver.Set("player", "Kills", 14);
+                Place(driver, "Grunt", 0, 360, 230);
+                driver.Frames(1, Keys.LeftShift);
+                driver.FramesUntil(() => (int)driver["waveNumber"] == 2, 3);
                 driver.Set("player", "health", 40);
                 driver.LoseWithName(3, "RST");
 
@@ -190,6 +195,8 @@ namespace Groupwork_window_ratio.Tests
                 Assert.False((bool)driver["gameOver"]);
                 Assert.True((bool)driver["TutorialVisible"]);
                 Assert.Equal(0, driver.Get<int>("player", "totalkills"));
+                Assert.Equal(1, (int)driver["waveNumber"]);
+                Assert.Equal(15, (int)driver["requiredKills"]);
                 driver.Frames(1, Keys.Space);
                 Assert.Equal(100, driver.Get<int>("player", "health"));
                 Assert.True(driver.Get<bool>("Grunt", 0, "visible"));
