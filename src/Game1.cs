@@ -627,7 +627,7 @@ namespace Groupwork_window_ratio
                 {
                     //if the player presses the attack button or they attack via controller and their attack charge is at 100 percent they will be able to attack the enemies
 
-                    if ((keyboardState.IsKeyDown(Keys.LeftShift) && player.AttackCharge == 100) || currentGPState.Buttons.RightShoulder == ButtonState.Pressed)
+                    if ((keyboardState.IsKeyDown(Keys.LeftShift) || currentGPState.Buttons.RightShoulder == ButtonState.Pressed) && player.AttackCharge == 100)
                     {
                         // The strike sphere is centred on the player when the strike starts.
                         // PlayerAttack then tests every enemy against it while the hitbox stays
