@@ -445,7 +445,6 @@ namespace Groupwork_window_ratio
                 Shield[i].position.Y = 900 - Shield[i].image.Height / 2;
                 Shield[i].rect.X = 170;
                 Shield[i].rect.Y = 900 - Shield[i].image.Height / 2;
-                Shield[i].hits = 0;
 
                 //sorts out how many archer units will be on screen
                 Archer[i].image = Content.Load<Texture2D>("Archer-Unit");
