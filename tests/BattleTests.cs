@@ -16,6 +16,14 @@ namespace Groupwork_window_ratio.Tests
             driver.Frames(1);
         }
 
+        /// <summary>Makes the last kill of wave 1 with a strike on a grunt placed in reach.</summary>
+        static void StrikeTheLastOfWaveOne(GameDriver driver)
+        {
+            driver.Set("player", "Kills", 14);
+            Place(driver, "Grunt", 0, 360, 230);
+            driver.Frames(1, Keys.LeftShift);
+        }
+
         [Fact]
         public void MenusLeadToTheBattleScreenWithTheWholeWave()
         {
@@ -160,9 +168,7 @@ namespace Groupwork_window_ratio.Tests
             using (var driver = new GameDriver())
             {
                 driver.StartBattle();
-                driver.Set("player", "Kills", 14);
-                Place(driver, "Grunt", 0, 360, 230);
-                driver.Frames(1, Keys.LeftShift);
+                StrikeTheLastOfWaveOne(driver);
                 Assert.True(driver.Get<bool>("banner", "visible"));
                 Assert.Equal(new Color(0xd4, 0xa0, 0x17), driver.Pixel(360, 500));
 
@@ -184,9 +190,7 @@ namespace Groupwork_window_ratio.Tests
             {
                 driver.StartBattle();
                 // The game is lost in wave 2, and the new one starts again at wave 1.
-                driver.Set("player", "Kills", 14);
-                Place(driver, "Grunt", 0, 360, 230);
-                driver.Frames(1, Keys.LeftShift);
+                StrikeTheLastOfWaveOne(driver);
                 driver.FramesUntil(() => (int)driver["waveNumber"] == 2, 3);
                 driver.Set("player", "health", 40);
                 driver.LoseWithName(3, "RST");
