@@ -54,7 +54,7 @@ namespace Groupwork_window_ratio
                 rect.Y = ((dheight - rect.Height) / 2);
             }
         }
-        graphic2D MainImage, Tutorial, gameOverImage, HealthBase, HealthBar, ChargeBase, ChargeBar, ui;
+        graphic2D MainImage, Tutorial, gameOverImage, HealthBase, HealthBar, ChargeBar, ChargeBase, ui;
         //structure used for all sprites in the game world (includes all elements needed)
         struct sprite2D
         {
@@ -219,12 +219,12 @@ namespace Groupwork_window_ratio
             HealthBar = new graphic2D(Content, "health", 0, 10);           
             HealthBar.rect.Width = HealthBar.image.Width;
             HealthBar.rect.Height = HealthBar.image.Height;
-            ChargeBase = new graphic2D(Content, "attackcharge", 0, 100);
-            ChargeBase.rect.Width = ChargeBase.image.Width;
-            ChargeBase.rect.Height = ChargeBase.image.Height;
-            ChargeBar = new graphic2D(Content, "attackuse", 0, 100);
-            ChargeBar.rect.Width = 300;
+            ChargeBar = new graphic2D(Content, "attackcharge", 0, 100);
+            ChargeBar.rect.Width = ChargeBar.image.Width;
             ChargeBar.rect.Height = ChargeBar.image.Height;
+            ChargeBase = new graphic2D(Content, "attackuse", 0, 100);
+            ChargeBase.rect.Width = 300;
+            ChargeBase.rect.Height = ChargeBase.image.Height;
 
 
             player.image = Content.Load<Texture2D>("Player-Unit");
@@ -804,7 +804,7 @@ namespace Groupwork_window_ratio
                 // Bars use 3 pixels per percent, so 100 gives 300, matching the 300 pixel base
                 // bars.
                 HealthBar.rect.Width = player.health * 3;
-                ChargeBase.rect.Width = player.AttackCharge * 3;
+                ChargeBar.rect.Width = player.AttackCharge * 3;
 
 
                 // highScoreSwitch stops a second name prompt once the score has already been
@@ -877,8 +877,8 @@ namespace Groupwork_window_ratio
                 spriteBatch.Draw(wall2.image, wall2.rect, null, Color.White, 0.0f, new Vector2(0f, -115f), SpriteEffects.None, 0.0f);
                 spriteBatch.Draw(HealthBase.image, HealthBase.rect, Color.White);
                 spriteBatch.Draw(HealthBar.image, HealthBar.rect, Color.White);             
-                spriteBatch.Draw(ChargeBar.image, ChargeBar.rect, Color.White);
                 spriteBatch.Draw(ChargeBase.image, ChargeBase.rect, Color.White);
+                spriteBatch.Draw(ChargeBar.image, ChargeBar.rect, Color.White);
                 spriteBatch.DrawString(mainFont, "Health: " + player.health.ToString() + "%", new Vector2(0, 10), Color.White);
                 spriteBatch.DrawString(mainFont, "Score: " + (player.totalkills * 100).ToString(), new Vector2(420, 10), Color.White);
                 spriteBatch.DrawString(mainFont, "Wave Number:" + waveNumber.ToString(), new Vector2(420, 50), Color.White);
