@@ -325,8 +325,8 @@ namespace Groupwork_window_ratio
         void sortscores()
         {
             //this function places the data into the highscore table and then sorts it to from highest score to lowest score
-            int j = 0, k = 0, epscore = 0;
-            string epname = "";
+            int j = 0, k = 0, swapscore = 0;
+            string swapname = "";
 
             highscoretable[10].name = playerName;
             // The table stores the raw kill total. The on-screen score is this value times 100, so
@@ -342,12 +342,12 @@ namespace Groupwork_window_ratio
                     //with the contents of position k
                     if (highscoretable[j].bestscore < highscoretable[k].bestscore)
                     {
-                        epname = highscoretable[k].name;
-                        epscore = highscoretable[k].bestscore;
+                        swapname = highscoretable[k].name;
+                        swapscore = highscoretable[k].bestscore;
                         highscoretable[k].name = highscoretable[j].name;
                         highscoretable[k].bestscore = highscoretable[j].bestscore;
-                        highscoretable[j].name = epname;
-                        highscoretable[j].bestscore = epscore;
+                        highscoretable[j].name = swapname;
+                        highscoretable[j].bestscore = swapscore;
                     }
                     k++;
                 }
