@@ -415,7 +415,7 @@ namespace Groupwork_window_ratio
                 Grunt[i].rect.Width = (int)(Grunt[i].image.Width * Grunt[i].size);
                 Grunt[i].rect.Height = (int)(Grunt[i].image.Height * Grunt[i].size);
                 Grunt[i].rotation = 0f;
-                Grunt[i].colour = new Color(255, 255, 255);
+                Grunt[i].colour = Color.White;
                 Grunt[i].visible = true;
                 Grunt[i].position.X = 160 + randomiser.Next(415);
                 // Enemies start low on the bridge, at y 950 for grunts, 900 for shields and 850
@@ -439,7 +439,7 @@ namespace Groupwork_window_ratio
                 Shield[i].rect.Height = (int)(Shield[i].image.Height * Shield[i].size);
                 Shield[i].rotation = 0f;
                 Shield[i].hits = 2;
-                Shield[i].colour = new Color(255, 255, 255);
+                Shield[i].colour = Color.White;
                 Shield[i].visible = true;
                 Shield[i].position.X = 160 + randomiser.Next(415);
                 Shield[i].position.Y = 900 - Shield[i].image.Height / 2;
@@ -459,7 +459,7 @@ namespace Groupwork_window_ratio
                 Archer[i].rect.Width = (int)(Archer[i].image.Width * Archer[i].size);
                 Archer[i].rect.Height = (int)(Archer[i].image.Height * Archer[i].size);
                 Archer[i].rotation = 0f;
-                Archer[i].colour = new Color(255, 255, 255);
+                Archer[i].colour = Color.White;
                 Archer[i].visible = true;
                 Archer[i].hits = 1;
                 Archer[i].position.X = 160 + randomiser.Next(415);
